@@ -28,7 +28,6 @@ public class Host
 		Engine.Build(Scenes.Persistent);
 		Engine.Frame(Frame);
 		Engine.LoadNow("start");
-		Engine.Frame(Frame);
 	}
 
 	public static ManageData Data { get { return (ManageData)GameObject.Find("MapData").GetComponent(typeof(ManageData)); } }

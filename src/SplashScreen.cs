@@ -23,8 +23,13 @@ public class SplashScreen : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Callers may ask every frame until the scene changes; a fade under way goes on as it is.
+	/// </summary>
 	public void StartFade()
 	{
+		if(bFade)
+			return;
 		alpha=0;
 		bFade=true;
 	}

@@ -99,7 +99,7 @@ namespace UnityEngine
 			pendingLevel = name;
 		}
 
-		/// <summary>Destroys every object that DontDestroyOnLoad did not keep, then builds the scene.</summary>
+		/// <summary>Destroys every object that DontDestroyOnLoad did not keep, then builds the scene and starts it.</summary>
 		public static void LoadNow(string name)
 		{
 			foreach (GameObject go in objects.ToArray())
@@ -109,26 +109,14 @@ namespace UnityEngine
 			Application.loadedLevelName = name;
 			Out.WriteLine("scene " + name);
 			Build(delegate { SceneBuilder(name); });
+			StartDue();
 		}
 
 		/// <summary>One frame: Start where due, the physics step, Update, then destroys and a level load.</summary>
 		public static void Frame(float dt)
 		{
 			Time.Advance(dt);
-			GameObject[] snapshot = objects.ToArray();
-			foreach (GameObject go in snapshot)
-			{
-				if (!Live(go)) continue;
-				foreach (Component c in go.components.ToArray())
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.enabled && !mb.started && !mb.destroyed && Live(go))
-					{
-						mb.started = true;
-						Call(mb, "Start", null);
-					}
-				}
-			}
+			GameObject[] snapshot = StartDue();
 			Physics.Step(dt);
 			foreach (GameObject go in snapshot)
 			{
@@ -147,6 +135,26 @@ namespace UnityEngine
 				pendingLevel = null;
 				LoadNow(level);
 			}
+		}
+
+		/// <summary>Start on each script of an active object that has not started yet.</summary>
+		static GameObject[] StartDue()
+		{
+			GameObject[] snapshot = objects.ToArray();
+			foreach (GameObject go in snapshot)
+			{
+				if (!Live(go)) continue;
+				foreach (Component c in go.components.ToArray())
+				{
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb != null && mb.enabled && !mb.started && !mb.destroyed && Live(go))
+					{
+						mb.started = true;
+						Call(mb, "Start", null);
+					}
+				}
+			}
+			return snapshot;
 		}
 
 		internal static bool Live(GameObject go)
