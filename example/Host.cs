@@ -105,9 +105,12 @@ public class Host
 		foreach (GameObject go in Engine.Objects)
 		{
 			exSprite sp = (exSprite)go.GetComponent(typeof(exSprite));
-			if (!go.active || sp == null) continue;
-			sb.Append("  " + go.name + ": " + sp.spriteName);
+			Renderer r = go.renderer;
 			exSpriteAnimation anim = (exSpriteAnimation)go.GetComponent(typeof(exSpriteAnimation));
+			string shown = sp != null ? sp.spriteName : (r != null && r.material.mainTexture != null ? r.material.mainTexture.name : "");
+			if (!go.active || (shown == "" && (anim == null || anim.playingName == ""))) continue;
+			Vector3 p = go.transform.position;
+			sb.Append(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1:0.#}, {2:0.#}): {3}", go.name, p.x, p.y, shown));
 			if (anim != null && anim.playingName != "") sb.Append(" (" + anim.playingName + ")");
 			sb.AppendLine();
 		}
