@@ -57,6 +57,12 @@ public class Host
 	/// <summary>Presses over the object's centre (plus the offset) for one frame and releases it the next.</summary>
 	public void Tap(string name, float dx = 0, float dy = 0)
 	{
+		if (Press(name, dx, dy)) Release();
+	}
+
+	/// <summary>Presses over the object's centre (plus the offset) for one frame, once it is there.</summary>
+	public bool Press(string name, float dx = 0, float dy = 0)
+	{
 		GameObject go = GameObject.Find(name);
 		for (int i = 0; go == null && i < 150; i++)
 		{
@@ -66,12 +72,18 @@ public class Host
 		if (go == null)
 		{
 			output.WriteLine("no " + name);
-			return;
+			return false;
 		}
 		Vector3 centre = go.collider != null ? go.collider.bounds.center : go.transform.position;
 		Camera cam = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 		Input.Press(cam.WorldToScreenPoint(centre + new Vector3(dx, dy, 0)));
 		Engine.Frame(Frame);
+		return true;
+	}
+
+	/// <summary>Lifts the button where it was pressed, for one frame.</summary>
+	public void Release()
+	{
 		Input.Release();
 		Engine.Frame(Frame);
 	}
