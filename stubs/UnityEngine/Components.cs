@@ -75,8 +75,7 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
+		None = 0, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32
 	}
 
 	/// <summary>Falls under Engine.Gravity unless an unbroken FixedJoint holds it.</summary>
