@@ -538,6 +538,10 @@ public class Level : MonoBehaviour
                     lockstate = 1;
                 }
             }
+            else
+            {
+                lockstate = 1;
+            }
 
         }
 
