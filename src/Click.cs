@@ -62,7 +62,9 @@ public class Click : MonoBehaviour
 		
 		go=GameObject.Find("ManSound");
 		sd=(Sound)go.GetComponent(typeof(Sound));
-		sd.PlaySource("scebg",true,2);
+		// A replay reloads the level while the kept ManSound still loops the music.
+		if(!sd.isPlaying("scebg"))
+			sd.PlaySource("scebg",true,2);
 		StartLeaf();
 	}
 	public void StartLeaf()
