@@ -37,13 +37,20 @@ public abstract class Game
 	/// <summary>Whether a clip of that name plays under ManSound.</summary>
 	protected static bool Playing(string clip)
 	{
+		return Sounding(clip) > 0;
+	}
+
+	/// <summary>How many copies of the clip play under ManSound.</summary>
+	protected static int Sounding(string clip)
+	{
 		Transform sound = GameObject.Find("ManSound").transform;
+		int n = 0;
 		for (int i = 0; i < sound.childCount; i++)
 		{
 			AudioSource aus = (AudioSource)sound.GetChild(i).gameObject.GetComponent(typeof(AudioSource));
-			if (aus.clip.name == clip && aus.isPlaying) return true;
+			if (aus.clip.name == clip && aus.isPlaying) n++;
 		}
-		return false;
+		return n;
 	}
 
 	/// <summary>Loads a scene as a script would, and runs its first frame.</summary>

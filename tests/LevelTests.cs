@@ -21,18 +21,6 @@ public class LevelTests : Game
 		Until(() => Scene == "level");
 	}
 
-	static int Sounding(string clip)
-	{
-		Transform sound = GameObject.Find("ManSound").transform;
-		int n = 0;
-		for (int i = 0; i < sound.childCount; i++)
-		{
-			AudioSource aus = (AudioSource)sound.GetChild(i).gameObject.GetComponent(typeof(AudioSource));
-			if (aus.clip.name == clip && aus.isPlaying) n++;
-		}
-		return n;
-	}
-
 	[Fact]
 	public void LevelStartsWithItsNumberMusicEnemyIntroAndBanner()
 	{
