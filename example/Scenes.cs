@@ -195,7 +195,7 @@ public static class Scenes
 				Sprite(Obj("TSel" + i + "Num" + j, x + 20 + j * 20, -220, strip.transform, -5), "nums4_0");
 			}
 		}
-		MapBack back = Button<MapBack>("back", -180, 370, "ms_btn_back_up");
+		Button<MapBack>("back", -180, 370, "ms_btn_back_up");
 		for (int i = 1; i <= 3; i++)
 		{
 			Sprite(Obj("GNum" + i, -100 + i * 20, 370), "nums3_0");
