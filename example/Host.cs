@@ -136,6 +136,14 @@ public class Host
 			foreach (ManageData.LevlelData ld in m.LD) sb.Append(" " + ld.State + "/" + ld.Star + "/" + ld.BestScore);
 			sb.AppendLine();
 		}
+		sb.AppendLine("playing: " + string.Join(" ", Playing()));
+		sb.AppendLine(Activity.ToString());
+		return sb.ToString();
+	}
+
+	/// <summary>The names of the clips playing under ManSound, a copy each.</summary>
+	public static List<string> Playing()
+	{
 		List<string> playing = new List<string>();
 		Transform sound = Sound.transform;
 		for (int i = 0; i < sound.childCount; i++)
@@ -143,9 +151,7 @@ public class Host
 			AudioSource aus = (AudioSource)sound.GetChild(i).gameObject.GetComponent(typeof(AudioSource));
 			if (aus.isPlaying) playing.Add(aus.clip.name);
 		}
-		sb.AppendLine("playing: " + string.Join(" ", playing));
-		sb.AppendLine(Activity.ToString());
-		return sb.ToString();
+		return playing;
 	}
 
 	/// <summary>Sends OnDrawGizmos to every object, as the editor does, and lists what was drawn.</summary>

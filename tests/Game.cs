@@ -43,14 +43,7 @@ public abstract class Game
 	/// <summary>How many copies of the clip play under ManSound.</summary>
 	protected static int Sounding(string clip)
 	{
-		Transform sound = GameObject.Find("ManSound").transform;
-		int n = 0;
-		for (int i = 0; i < sound.childCount; i++)
-		{
-			AudioSource aus = (AudioSource)sound.GetChild(i).gameObject.GetComponent(typeof(AudioSource));
-			if (aus.clip.name == clip && aus.isPlaying) n++;
-		}
-		return n;
+		return Host.Playing().FindAll(c => c == clip).Count;
 	}
 
 	/// <summary>Loads a scene as a script would, and runs its first frame.</summary>

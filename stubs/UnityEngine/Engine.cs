@@ -117,16 +117,8 @@ namespace UnityEngine
 		{
 			Time.Advance(dt);
 			GameObject[] snapshot = StartDue();
-			Physics.Step(dt);
-			foreach (GameObject go in snapshot)
-			{
-				if (!Live(go)) continue;
-				foreach (Component c in go.components.ToArray())
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.enabled && mb.started && !mb.destroyed && Live(go)) Call(mb, "Update", null);
-				}
-			}
+			StepBodies(dt);
+			CallScripts(snapshot, "Update", false);
 			Input.EndFrame();
 			Flush();
 			if (pendingLevel != null)
@@ -141,20 +133,24 @@ namespace UnityEngine
 		static GameObject[] StartDue()
 		{
 			GameObject[] snapshot = objects.ToArray();
+			CallScripts(snapshot, "Start", true);
+			return snapshot;
+		}
+
+		/// <summary>Calls the method on the enabled scripts of the live objects that have started, or, when starting, that have not.</summary>
+		static void CallScripts(GameObject[] snapshot, string method, bool starting)
+		{
 			foreach (GameObject go in snapshot)
 			{
 				if (!Live(go)) continue;
 				foreach (Component c in go.components.ToArray())
 				{
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.enabled && !mb.started && !mb.destroyed && Live(go))
-					{
-						mb.started = true;
-						Call(mb, "Start", null);
-					}
+					if (mb == null || !mb.enabled || mb.started == starting || mb.destroyed || !Live(go)) continue;
+					mb.started = true;
+					Call(mb, method, null);
 				}
 			}
-			return snapshot;
 		}
 
 		internal static bool Live(GameObject go)
@@ -218,7 +214,7 @@ namespace UnityEngine
 			go.transform.localScale = src.transform.localScale;
 			foreach (Component c in src.components)
 			{
-				Component copy = (Component)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
+				Component copy = (Component)c.Copy();
 				copy.gameObject = go;
 				copy.awoken = false;
 				copy.started = false;
@@ -266,7 +262,8 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 		}
 
-		internal static void StepBodies(float dt)
+		/// <summary>The plain physics step: gravity for what no unbroken joint holds, then the boxes that start to overlap.</summary>
+		static void StepBodies(float dt)
 		{
 			foreach (GameObject go in objects.ToArray())
 			{
@@ -274,11 +271,8 @@ namespace UnityEngine
 				Rigidbody rb = go.rigidbody;
 				if (rb == null) continue;
 				bool held = false;
-				foreach (Component c in go.components)
-				{
-					FixedJoint fj = c as FixedJoint;
-					if (fj != null && !fj.destroyed && fj.breakForce > 0 && fj.breakTorque > 0) held = true;
-				}
+				foreach (FixedJoint fj in go.GetComponents(typeof(FixedJoint)))
+					if (fj.breakForce > 0 && fj.breakTorque > 0) held = true;
 				if (held)
 				{
 					rb.velocity = Vector3.zero;

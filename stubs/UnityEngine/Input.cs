@@ -110,8 +110,6 @@ namespace UnityEngine
 			}
 			return hit.transform != null;
 		}
-
-		internal static void Step(float dt) { Engine.StepBodies(dt); }
 	}
 
 	public static class PlayerPrefs

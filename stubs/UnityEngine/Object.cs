@@ -25,6 +25,8 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object other && this == other; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
+		internal Object Copy() { return (Object)MemberwiseClone(); }
+
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static void DestroyObject(Object obj) { Engine.Destroy(obj); }
@@ -83,7 +85,7 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.objects)
-				if (go.active && !go.destroyed && go.name == name) return go;
+				if (Engine.Live(go) && go.name == name) return go;
 			return null;
 		}
 
@@ -91,7 +93,7 @@ namespace UnityEngine
 		{
 			List<GameObject> found = new List<GameObject>();
 			foreach (GameObject go in Engine.objects)
-				if (go.active && !go.destroyed && go.tag == tag) found.Add(go);
+				if (Engine.Live(go) && go.tag == tag) found.Add(go);
 			return found.ToArray();
 		}
 	}
