@@ -30,6 +30,22 @@ public class StartMenu : MonoBehaviour {
 		if(!sd.isPlaying("start"))
 			sd.PlaySource("start",true,2);
 		ShowFood();
+		ShowToggles();
+	}
+	
+	/// <summary>
+	/// Shows the music and sound buttons as their release does: NormalName when on, ClickName when off.
+	/// </summary>
+	void ShowToggles()
+	{
+		GameObject go=GameObject.Find("ButtonMusic");
+		BottonMusic bm=(BottonMusic)go.GetComponent(typeof(BottonMusic));
+		exSprite sp=(exSprite)go.GetComponent(typeof(exSprite));
+		sp.SetSprite(sp.atlas, sp.atlas.GetIndexByName(gd.EnableMusic==1?bm.NormalName:bm.ClickName), false);
+		go=GameObject.Find("ButtonSound");
+		ButtonSound bs=(ButtonSound)go.GetComponent(typeof(ButtonSound));
+		sp=(exSprite)go.GetComponent(typeof(exSprite));
+		sp.SetSprite(sp.atlas, sp.atlas.GetIndexByName(gd.EnableSound==1?bs.NormalName:bs.ClickName), false);
 	}
 	
 	void ShowFood()

@@ -96,6 +96,8 @@ public class ManageDataTests : Game
 			Data.Map[0].StarGet = 99;
 			Data.CurrentMap = 1;
 			Data.FoodType = 3;
+			Data.EnableMusic = 0;
+			Data.EnableSound = 0;
 			host.Quit();
 			PlayerPrefs.Save(prefs);
 			new Host(prefs, TextWriter.Null);
@@ -106,6 +108,8 @@ public class ManageDataTests : Game
 			Assert.Equal(2, Data.Map[1].MapState);
 			Assert.Equal(1, Data.CurrentMap);
 			Assert.Equal(3, Data.FoodType);
+			Assert.Equal("st_btn_music_off", SpriteOf("ButtonMusic"));
+			Assert.Equal("st_btn_sound_off", SpriteOf("ButtonSound"));
 		}
 		finally
 		{
