@@ -87,8 +87,7 @@ public class Click : MonoBehaviour
 	
 	void Update ()
 	{
-		// Retries finding MapData every frame until found; this path writes CurrentLevel unpadded
-		// and zero-based, unlike Start.
+		// Retries finding MapData every frame until found, then shows the level as Start does.
 		if(gd==null)
 	   {
 		 GameObject go=GameObject.Find("MapData");
@@ -96,7 +95,7 @@ public class Click : MonoBehaviour
 		 if(go!=null)
 		{
 		 gd=(ManageData)go.GetComponent(typeof(ManageData));
-		 string str="" + gd.CurrentLevel;
+		 string str=string.Format("{0:D2}",gd.CurrentLevel+1);
 		
 		
 		go=GameObject.Find("Num1");

@@ -257,10 +257,10 @@ public class Dino : SuperObject
 					return false;
 				ld.CurrentScore=(int)GetScore();
 				int star=GameStar();
+				ld.CurrentStar=star;
 				
-				// Adds only the change from the earlier best; a replay with fewer stars lowers the
-				// map total.
-				gd.Map[gd.CurrentMap].StarGet+=star-ld.Star;
+				// Adds only a gain over the earlier best; a replay with fewer stars keeps the best.
+				gd.Map[gd.CurrentMap].StarGet+=Mathf.Max(star-ld.Star,0);
 				
 				
 				// Assumes at least three maps; 25 stars unlocks map 1 and 55 unlocks map 2, with
@@ -286,10 +286,10 @@ public class Dino : SuperObject
 						gd.Map[1].LD[2].State=1;
 					}
 				}
-				ld.Star=star;
+				ld.Star=Mathf.Max(star,ld.Star);
 			
 				// Unlocks the next level only if a star was earned and this is not the 12th level.
-				if(ld.Star>0&&gd.CurrentLevel+1<12)
+				if(star>0&&gd.CurrentLevel+1<12)
 				{
 					gd.UnlockLevel(gd.CurrentMap,gd.CurrentLevel);		
 				}

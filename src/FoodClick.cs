@@ -37,8 +37,7 @@ public class FoodClick : MonoBehaviour
 				this.state = 1;
 			}						
 		} else if (this.gameObject.transform.localScale.x != 1.0f) {
-			GameObject dispanim = GameObject.Find ("FoodAnim");
-			dispanim.transform.localScale = new Vector3 (1.0f, 1.0f, 1);	
+			this.gameObject.transform.localScale = new Vector3 (1.0f, 1.0f, 1);	
 			this.state = 0;
 		}
 	}	

@@ -200,7 +200,7 @@ public class Level : MonoBehaviour
     public void starover()
     {
         StartIndex++;
-        if (StartIndex <= ld.Star)
+        if (StartIndex <= ld.CurrentStar)
         {
             gostararray[StartIndex - 1].active = true;
             exSpriteAnimation exsa = (exSpriteAnimation)gostararray[StartIndex - 1].GetComponent(typeof(exSpriteAnimation));
@@ -211,7 +211,7 @@ public class Level : MonoBehaviour
         }
         // Only a full three-star result, on its last reveal, turns on the four particle emitters
         // and plays the extra sound.
-        if (StartIndex == 3 && ld.Star == 3)
+        if (StartIndex == 3 && ld.CurrentStar == 3)
         {
 
             GameObject protemp = GameObject.Find("Particle System Left");
@@ -243,7 +243,7 @@ public class Level : MonoBehaviour
         {
 
             bStart = true;
-            if (ld.Star > 0)
+            if (ld.CurrentStar > 0)
             {
                 gostararray[0].active = true;
                 exSpriteAnimation exsa = (exSpriteAnimation)gostararray[0].GetComponent(typeof(exSpriteAnimation));
@@ -256,8 +256,8 @@ public class Level : MonoBehaviour
         }
 
         // Buttons stay inert until every earned star is shown; starover must advance StartIndex
-        // past ld.Star or input is never read here.
-        if (StartIndex <= ld.Star)
+        // past ld.CurrentStar or input is never read here.
+        if (StartIndex <= ld.CurrentStar)
         {
             return;
         }
@@ -415,7 +415,7 @@ public class Level : MonoBehaviour
 
     void DisplayPanel()
     {
-        if(ld.Star == 0){
+        if(ld.CurrentStar == 0){
             GameObject obj = GameObject.Find("LevPanel");
             exSprite es = (exSprite)obj.GetComponent(typeof(exSprite));
             es.SetSprite(es.atlas, es.atlas.GetIndexByName("lcf_panel_failed"), false);		

@@ -206,6 +206,7 @@ public class ManageData : MonoBehaviour {
 		 public int State;
 		 public int  BestScore;
 		 public int CurrentScore;
+		 public int CurrentStar;
 		 public int Star;
 	}
 	

@@ -37,6 +37,7 @@ public class MenuBut : MonoBehaviour {
 					s.SetSprite(s.atlas,index,false);
 				}
 			}else{
+				clickname=string.Empty;
 				exSprite s = (exSprite)this.GetComponent(typeof(exSprite));
 				if(upName.Length>0)
 				{
@@ -97,7 +98,7 @@ public class MenuBut : MonoBehaviour {
 			}
 		}
 			}
-			else{
+			else if(Input.GetMouseButton(0)){
 					Camera camea= (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 		if(camea!=null){
 			Ray ray=camea.ScreenPointToRay(Input.mousePosition);

@@ -130,8 +130,10 @@ public class LevelTests : Game
 	}
 
 	[Fact]
-	public void NothingEatenScoresNoStarAndOpensNothing()
+	public void NothingEatenScoresNoStarKeepsTheBestAndOpensNothing()
 	{
+		First.Star = 3;
+		Data.Map[0].StarGet = 4;
 		Data.Map[0].LD[1].Star = 1;
 		Load("sce1");
 		foreach (string food in new[] { "Food1", "Food2" })
@@ -142,7 +144,10 @@ public class LevelTests : Game
 		Until(() => Scene == "level");
 		Assert.Equal("level", Scene);
 		Assert.Equal(0, First.CurrentScore);
-		Assert.Equal(0, First.Star);
+		Assert.Equal("lcf_panel_failed", SpriteOf("LevPanel"));
+		Assert.Equal(3, First.Star);
+		Assert.Equal(4, Data.Map[0].StarGet);
+		Assert.Equal(3, PlayerPrefs.GetInt("DinoMapData_0_LD_0_Star"));
 		Assert.Equal(0, Data.Map[0].LD[3].State);
 	}
 

@@ -10,7 +10,7 @@ public class ResultTests : Game
 	{
 		Data.CurrentMap = map;
 		Data.CurrentLevel = level;
-		Data.Map[map].LD[level].Star = stars;
+		Data.Map[map].LD[level].Star = Data.Map[map].LD[level].CurrentStar = stars;
 		Data.Map[map].LD[level].CurrentScore = score;
 		Load("level");
 	}
