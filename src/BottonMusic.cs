@@ -42,7 +42,7 @@ public class BottonMusic: MonoBehaviour
 			if(state==0)
 			{
 				
-				sd.PlaySource("button",false,1);
+				sd.PlaySource("button",false,(int)AudioType.SoundList);
 				// Music on shows ClickName while held; music off shows NormalName, so the button
 				// previews the toggled state.
 				if(gd.EnableMusic==1)

@@ -38,7 +38,7 @@ public class ButtonLevel: MonoBehaviour
 				// state still becomes 1.
 				if(spi!=sp.index)
 				{	
-					sd.PlaySource("button",false,1);
+					sd.PlaySource("button",false,(int)AudioType.SoundList);
 					sp.SetSprite(sp.atlas, spi, false);
 				}
 				state=1;

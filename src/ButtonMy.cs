@@ -38,7 +38,7 @@ public class ButtonMy : MonoBehaviour
 			{
 				// Plays the click sound on every press, unlike ButtonLevel, which plays it only
 				// when the sprite changes.
-				sd.PlaySource("button",false,1);
+				sd.PlaySource("button",false,(int)AudioType.SoundList);
 				exSprite sp=(exSprite)gameObject.GetComponent(typeof(exSprite));
 				int spi=sp.atlas.GetIndexByName(ClickName);
 				if(spi!=sp.index)

@@ -36,7 +36,7 @@ public class ButtonSound : MonoBehaviour
 		{
 			if(state==0)
 			{
-				sd.PlaySource("button",false,1);
+				sd.PlaySource("button",false,(int)AudioType.SoundList);
 				// Sound on shows ClickName while held; sound off shows NormalName.
 				if(gd.EnableSound==1)
 				{

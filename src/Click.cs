@@ -134,7 +134,7 @@ public class Click : MonoBehaviour
 					&&hitt.transform.gameObject.name!="HintsButton")
 				{
 				Hm.StopDisplay();
-				sd.PlaySource("TapGrass",false,1);
+				sd.PlaySource("TapGrass",false,(int)AudioType.SoundList);
 				// Message id 100 marks a tap; receivers handle it as DealMessage100.
 				OnJointMes(hitt.transform.gameObject,100,hitt.point);
 				}

@@ -645,31 +645,31 @@ public class Dino : SuperObject
 	}
 	void StartOpen()
 	{
-		sd.PlaySource("DinoOpen",false,1);
+		sd.PlaySource("DinoOpen",false,(int)AudioType.SoundList);
 	}
 	void StartEat()
 	{
-		sd.PlaySource("starteat",false,1);
+		sd.PlaySource("starteat",false,(int)AudioType.SoundList);
 	}
 	void Eat1()
 	{
-		sd.PlaySource("eat1",false,1);
+		sd.PlaySource("eat1",false,(int)AudioType.SoundList);
 	}
 	void Eat2()
 	{
-		sd.PlaySource("eat2",false,1);
+		sd.PlaySource("eat2",false,(int)AudioType.SoundList);
 	}
 	void Eat3()
 	{
-		sd.PlaySource("eat3",false,1);
+		sd.PlaySource("eat3",false,(int)AudioType.SoundList);
 	}
 	void EatOver()
 	{
-		sd.PlaySource("EatOver",false,1);
+		sd.PlaySource("EatOver",false,(int)AudioType.SoundList);
 	}
 	void DinoDizzy()
 	{
-		sd.PlaySource("DinoMf",true,1);
+		sd.PlaySource("DinoMf",true,(int)AudioType.SoundList);
 	}
 	void DinoDizzyOver()
 	{
@@ -677,31 +677,31 @@ public class Dino : SuperObject
 	}
 	void DinoUnwell()
 	{
-		sd.PlaySource("DinoDis",false,1);
+		sd.PlaySource("DinoDis",false,(int)AudioType.SoundList);
 	}
 	void DinoDis()
 	{
-		sd.PlaySource("DinoEatW",false,1);
+		sd.PlaySource("DinoEatW",false,(int)AudioType.SoundList);
 	}
 	void DinoFat()
 	{
-		sd.PlaySource("fat",false,1);
+		sd.PlaySource("fat",false,(int)AudioType.SoundList);
 	}
 	void DinoDizzy2()
 	{
-		sd.PlaySource("DinoDizzy2",false,1);
+		sd.PlaySource("DinoDizzy2",false,(int)AudioType.SoundList);
 	}
 	void DinoTap()
 	{
-		sd.PlaySource("DinoTap",false,1);
+		sd.PlaySource("DinoTap",false,(int)AudioType.SoundList);
 	}
 	void DinoHappy2()
 	{
-		sd.PlaySource("happy2",false,1);
+		sd.PlaySource("happy2",false,(int)AudioType.SoundList);
 	}
 	void DinoHappy1()
 	{
-		sd.PlaySource("happy1",false,1);
+		sd.PlaySource("happy1",false,(int)AudioType.SoundList);
 	}
 	/// <summary>
 	/// Saves progress and closes the ad whenever the dino is destroyed, including on scene change.

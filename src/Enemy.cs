@@ -31,7 +31,7 @@ public class Enemy : MonoBehaviour
 			// Particle appears 30 units below the food's centre.
 			cparticle.transform.position = new Vector3 (foodsrc.transform.position.x, foodsrc.transform.position.y - 30, foodsrc.transform.position.z);	
 			
-			sd.PlaySource ("FoodDis", false, 1);
+			sd.PlaySource ("FoodDis", false, (int)AudioType.SoundList);
 		}
 	}	
 	/// <summary>

@@ -32,7 +32,7 @@ public class FoodClick : MonoBehaviour
 		// The 1.1 scale check stops the click sound repeating while the button stays selected.
 		if (src == this.gameObject) {
 			if (this.gameObject.transform.localScale.x != 1.1f) {
-				sd.PlaySource ("button", false, 1);
+				sd.PlaySource ("button", false, (int)AudioType.SoundList);
 				this.gameObject.transform.localScale = new Vector3 (1.1f, 1.1f, 1);	
 				this.state = 1;
 			}						

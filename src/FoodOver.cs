@@ -38,7 +38,7 @@ public class FoodOver : MonoBehaviour
 		// Names containing "PlateEnemy" stay silent; Enemy plays its own sound for those.
 		if (obj.gameObject.name.IndexOf ("PlateEnemy")<0) {	
 			if (Time.fixedTime - PlayStart > 0.5) {	
-				sd.PlaySource ("fall2", false, 1);
+				sd.PlaySource ("fall2", false, (int)AudioType.SoundList);
 				PlayStart = Time.fixedTime;
 			}
 			

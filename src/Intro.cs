@@ -123,7 +123,7 @@ public class Intro : MonoBehaviour
 					
 					// Index checks stop the press sound from repeating every held frame.
 					if (es.index != index) {
-						sd.PlaySource ("button", false, 1);
+						sd.PlaySource ("button", false, (int)AudioType.SoundList);
 						es.SetSprite (es.atlas, index, false);
 					}
 					GameObject skip = GameObject.Find ("ButtonSkip");
@@ -140,7 +140,7 @@ public class Intro : MonoBehaviour
 					int index = es.atlas.GetIndexByName ("com_btn_skip_down");
 					
 					if (es.index != index) {
-						sd.PlaySource ("button", false, 1);
+						sd.PlaySource ("button", false, (int)AudioType.SoundList);
 						es.SetSprite (es.atlas, index, false);
 					}
 					GameObject skip = GameObject.Find ("ButtonNext");

@@ -96,7 +96,7 @@ public class Level : MonoBehaviour
 
         if (!sd.isPlaying("LevelCompelte"))
         {
-            sd.PlaySource("LevelCompelte", false, 1);
+            sd.PlaySource("LevelCompelte", false, (int)AudioType.SoundList);
         }
 
         ObjBg = GameObject.Find("bg");
@@ -207,7 +207,7 @@ public class Level : MonoBehaviour
             exsa.PlayDefault();
             GameObject story = Instantiate(bomb) as GameObject;
             story.transform.position = new Vector3(gostararray[StartIndex - 1].transform.position.x, gostararray[StartIndex - 1].transform.position.y, gostararray[StartIndex - 1].transform.position.z - 2);
-            sd.PlaySource("star", false, 1);
+            sd.PlaySource("star", false, (int)AudioType.SoundList);
         }
         // Only a full three-star result, on its last reveal, turns on the four particle emitters
         // and plays the extra sound.
@@ -230,7 +230,7 @@ public class Level : MonoBehaviour
             proemit = (ParticleEmitter)protemp.GetComponent(typeof(ParticleEmitter));
             proemit.emit = true;
 
-            sd.PlaySource("ShotPs", false, 1);
+            sd.PlaySource("ShotPs", false, (int)AudioType.SoundList);
         }
     }
 
@@ -250,7 +250,7 @@ public class Level : MonoBehaviour
                 exsa.PlayDefault();
                 GameObject story = Instantiate(bomb) as GameObject;
                 story.transform.position = new Vector3(gostararray[0].transform.position.x, gostararray[0].transform.position.y, gostararray[0].transform.position.z - 2);
-                sd.PlaySource("star", false, 1);
+                sd.PlaySource("star", false, (int)AudioType.SoundList);
             }
 
         }

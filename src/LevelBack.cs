@@ -62,7 +62,7 @@ public class LevelBack : MonoBehaviour
                 {
                     // The click sound plays only when the sprite switches to pressed, so holding
                     // the press does not repeat it.
-                    sd.PlaySource("button", false, 1);
+                    sd.PlaySource("button", false, (int)AudioType.SoundList);
                     es.SetSprite(es.atlas, Cindex, false);
                 }
             }

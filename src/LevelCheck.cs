@@ -97,7 +97,7 @@ public class LevelCheck : MonoBehaviour
 
                     if (LevelSprite.index != ClickIndex)
                     {
-                        sd.PlaySource("button", false, 1);
+                        sd.PlaySource("button", false, (int)AudioType.SoundList);
                         LevelSprite.SetSprite(LevelSprite.atlas, ClickIndex, false);
                     }
                 }

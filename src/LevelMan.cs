@@ -126,7 +126,7 @@ public class LevelMan : MonoBehaviour
                         // frame a button grows.
                         if (ScaleButton(hitt.transform.gameObject, 1.1f))
                         {
-                            sd.PlaySource("button", false, 1);
+                            sd.PlaySource("button", false, (int)AudioType.SoundList);
                         }
                         ScaleButton(ButNo, 1.0f);
                     }
@@ -134,7 +134,7 @@ public class LevelMan : MonoBehaviour
                     {
                         if (ScaleButton(hitt.transform.gameObject, 1.1f))
                         {
-                            sd.PlaySource("button", false, 1);
+                            sd.PlaySource("button", false, (int)AudioType.SoundList);
                         }
                         ScaleButton(ButYes, 1.0f);
 

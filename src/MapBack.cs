@@ -39,7 +39,7 @@ public class MapBack : MonoBehaviour {
 			// while held.
 			if(s.index!=index)
 			{
-					sd.PlaySource("button",false,1);
+					sd.PlaySource("button",false,(int)AudioType.SoundList);
 				s.SetSprite(s.atlas ,index,false);
 			}
 			}else{

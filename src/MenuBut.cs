@@ -73,10 +73,10 @@ public class MenuBut : MonoBehaviour {
 				if(hitt.transform.gameObject.name.IndexOf("MenuButton")>=0)
 				{
 					sd.StopPlay("scebg");
-					sd.PlaySource("button",false,1);
+					sd.PlaySource("button",false,(int)AudioType.SoundList);
 					Application.LoadLevel("smalllevel");
 				}else if(hitt.transform.gameObject.name.IndexOf("ReplayButton")>=0){
-					sd.PlaySource("button",false,1);
+					sd.PlaySource("button",false,(int)AudioType.SoundList);
 					Application.LoadLevel(Application.loadedLevelName);
 				}else if(hitt.transform.gameObject.name.IndexOf("HintsButton")>=0)
 				{
