@@ -51,7 +51,7 @@ public class LevelBack : MonoBehaviour
             Application.LoadLevel("biglevel");
 
         }
-        else if (Mesid == 1)
+        else if (Mesid == (int)enMsg.MSG_CLICK1)
         {
             if (src == this.gameObject)
             {

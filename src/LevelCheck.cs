@@ -88,7 +88,7 @@ public class LevelCheck : MonoBehaviour
 
             }
         }
-        else if (Mesid == 1)
+        else if (Mesid == (int)enMsg.MSG_CLICK1)
         {
             if (Ld.State == 1)
             {

@@ -136,10 +136,10 @@ public class ManageMap : MonoBehaviour {
 		if(null!=hitt.transform)
 		{
 			GameObject go=hitt.transform.gameObject;
-			OnJointMes(go,1,hitt.point);
+			OnJointMes(go,(int)enMsg.MSG_CLICK1,hitt.point);
 		}
 		else
-		OnJointMes(null,1,hitt.point);
+		OnJointMes(null,(int)enMsg.MSG_CLICK1,hitt.point);
 	}
 	private void DealMouseUp()
 	{

@@ -29,7 +29,7 @@ public class MapBack : MonoBehaviour {
 	
 	public void JointMessage(GameObject src,int Mesid,Vector3 pos)
 	{
-		if(Mesid==1)
+		if(Mesid==(int)enMsg.MSG_CLICK1)
 		{
 			if(src==gameObject)
 			{
