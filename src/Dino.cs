@@ -110,13 +110,13 @@ public class Dino : SuperObject
 	}
 	void CallAdClose()
 	{
-		IntPtr method_ExitApp = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
+		IntPtr method_EndAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
     //判断对象是否为指定类型
     if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
     {
         jvalue[] jva = new jvalue[1];
         //调用java插件方法
-        AndroidJNI.CallVoidMethod(obj_Activity, method_ExitApp, jva);
+        AndroidJNI.CallVoidMethod(obj_Activity, method_EndAd, jva);
     }
 	}
     /// <summary>

@@ -60,23 +60,23 @@ public class Intro : MonoBehaviour
 	}
 	void CallAdDisplay (int pos)
 	{		
-		IntPtr jcallback = AndroidJNI.GetMethodID (cls_OurAppNameActivityClass, "StartAd", "(I)V");
+		IntPtr method_StartAd = AndroidJNI.GetMethodID (cls_OurAppNameActivityClass, "StartAd", "(I)V");
 		// Calls only when the activity is the app's own class, so other activities get no ad call.
 		if (AndroidJNI.IsInstanceOf (obj_Activity, cls_OurAppNameActivityClass)) {
 			jvalue[] TempParams = new jvalue[1];
 			TempParams [0].i = pos;
-			AndroidJNI.CallVoidMethod (obj_Activity, jcallback, TempParams);
+			AndroidJNI.CallVoidMethod (obj_Activity, method_StartAd, TempParams);
 			
 		}
 	}
 	
 	void CallAdClose ()
 	{		
-		IntPtr jcallback = AndroidJNI.GetMethodID (cls_OurAppNameActivityClass, "EndAd", "()V");
+		IntPtr method_EndAd = AndroidJNI.GetMethodID (cls_OurAppNameActivityClass, "EndAd", "()V");
 		if (AndroidJNI.IsInstanceOf (obj_Activity, cls_OurAppNameActivityClass)) {
 			jvalue[] TempParams = new jvalue[1];
 			// EndAd takes no arguments; the one-element array is passed but left unused.
-			AndroidJNI.CallVoidMethod (obj_Activity, jcallback, TempParams);		
+			AndroidJNI.CallVoidMethod (obj_Activity, method_EndAd, TempParams);		
 		}
 	}	
 	

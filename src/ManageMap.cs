@@ -81,24 +81,24 @@ public class ManageMap : MonoBehaviour {
     // 调用广告视图
     private void CallAdDisplay(int pos)
     {
-        System.IntPtr method_sitdown = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartAd", "(I)V");
+        System.IntPtr method_StartAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartAd", "(I)V");
         // The ad call is skipped when the current activity is not the game's own activity class.
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
         {
             jvalue[] jArgs = new jvalue[1];
             jArgs[0].i =pos;
-            AndroidJNI.CallVoidMethod(obj_Activity, method_sitdown, jArgs);
+            AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd, jArgs);
         }
     }
 
     //关闭广告视图
     private void CallAdClose()
     {
-        System.IntPtr method_sitdown = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
+        System.IntPtr method_EndAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
         {
             jvalue[] jArgs = new jvalue[1];
-            AndroidJNI.CallVoidMethod(obj_Activity, method_sitdown, jArgs);
+            AndroidJNI.CallVoidMethod(obj_Activity, method_EndAd, jArgs);
         }
     }
 	

@@ -39,9 +39,9 @@ public class RecvTouch : MonoBehaviour {
 	void InitAndroidCall()
 	{
 		// Looks up the running Activity through UnityPlayer.currentActivity.
-		System.IntPtr actClass = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
-		System.IntPtr actInstance = AndroidJNI.GetStaticFieldID(actClass, "currentActivity", "Landroid/app/Activity;");
-		obj_Activity = AndroidJNI.GetStaticObjectField(actClass, actInstance);
+		System.IntPtr cls_UnityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
+		System.IntPtr fid_Activity = AndroidJNI.GetStaticFieldID(cls_UnityPlayer, "currentActivity", "Landroid/app/Activity;");
+		obj_Activity = AndroidJNI.GetStaticObjectField(cls_UnityPlayer, fid_Activity);
 
 		cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/eltania/phisics/dino/Action_DinoActivity");
 	}
@@ -57,29 +57,29 @@ public class RecvTouch : MonoBehaviour {
 	}
 
 	void CallFullAd(){
-		System.IntPtr method_StartAd= AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "adInterstitialInit", "()V");
+		System.IntPtr method_adInterstitialInit= AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "adInterstitialInit", "()V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
 		{
 			jvalue[] jval = new jvalue[1];
-			AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd, jval);
+			AndroidJNI.CallVoidMethod(obj_Activity, method_adInterstitialInit, jval);
 		}
 	}
 	
 	void CallFreeFullAd(){
-		System.IntPtr method_StartAd= AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "adInterstitialFree", "()V");
+		System.IntPtr method_adInterstitialFree= AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "adInterstitialFree", "()V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
 		{
 			jvalue[] jval = new jvalue[1];
-			AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd, jval);
+			AndroidJNI.CallVoidMethod(obj_Activity, method_adInterstitialFree, jval);
 		}
 	}
 
 	void CallAdClose(){
-		System.IntPtr method_StartAd= AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
+		System.IntPtr method_EndAd= AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
 		{
 			jvalue[] jval = new jvalue[1];
-			AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd, jval);
+			AndroidJNI.CallVoidMethod(obj_Activity, method_EndAd, jval);
 		}
 	}
 	void DispMapData()
