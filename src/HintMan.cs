@@ -138,7 +138,7 @@ public class HintMan : MonoBehaviour
 		GameObject Bg = ChildrenObj [i];
 		Bg.active = true;
 		// Fades the highlight in from transparent over one second.
-		iTween.FadeFrom (Bg, iTween.Hash ("amount", (float)0.0, "alpha", (float)1, "time", (float)1, "easetype", iTween.EaseType.linear, "delay", (float)0));
+		iTween.FadeFrom (Bg, iTween.Hash ("amount", 0f, "alpha", 1f, "time", 1f, "easetype", iTween.EaseType.linear, "delay", 0f));
 		
 		if (bShake)
 		iTween.ShakePosition (Bg, iTween.Hash ("x", 4f, "time", 2f, "islocal", true, "looptype", iTween.LoopType.none));

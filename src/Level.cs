@@ -32,7 +32,7 @@ public class Level : MonoBehaviour
 
     //------------------------------
 
-    int StartIndex = 1;
+    int StarIndex = 1;
 
     /// <summary>
     /// Holds the three star sprites, which are found and hidden in DisableStar before any reveal
@@ -194,24 +194,24 @@ public class Level : MonoBehaviour
 
 
     /// <summary>
-    /// Reveals the next star. StartIndex counts stars already shown; with 3 stars earned, calls two
+    /// Reveals the next star. StarIndex counts stars already shown; with 3 stars earned, calls two
     /// and three reveal stars 2 and 3.
     /// </summary>
     public void starover()
     {
-        StartIndex++;
-        if (StartIndex <= ld.CurrentStar)
+        StarIndex++;
+        if (StarIndex <= ld.CurrentStar)
         {
-            gostararray[StartIndex - 1].active = true;
-            exSpriteAnimation exsa = (exSpriteAnimation)gostararray[StartIndex - 1].GetComponent(typeof(exSpriteAnimation));
+            gostararray[StarIndex - 1].active = true;
+            exSpriteAnimation exsa = (exSpriteAnimation)gostararray[StarIndex - 1].GetComponent(typeof(exSpriteAnimation));
             exsa.PlayDefault();
-            GameObject story = Instantiate(bomb) as GameObject;
-            story.transform.position = new Vector3(gostararray[StartIndex - 1].transform.position.x, gostararray[StartIndex - 1].transform.position.y, gostararray[StartIndex - 1].transform.position.z - 2);
+            GameObject gobomb = Instantiate(bomb) as GameObject;
+            gobomb.transform.position = new Vector3(gostararray[StarIndex - 1].transform.position.x, gostararray[StarIndex - 1].transform.position.y, gostararray[StarIndex - 1].transform.position.z - 2);
             sd.PlaySource("star", false, (int)AudioType.SoundList);
         }
         // Only a full three-star result, on its last reveal, turns on the four particle emitters
         // and plays the extra sound.
-        if (StartIndex == 3 && ld.CurrentStar == 3)
+        if (StarIndex == 3 && ld.CurrentStar == 3)
         {
 
             GameObject protemp = GameObject.Find("Particle System Left");
@@ -248,16 +248,16 @@ public class Level : MonoBehaviour
                 gostararray[0].active = true;
                 exSpriteAnimation exsa = (exSpriteAnimation)gostararray[0].GetComponent(typeof(exSpriteAnimation));
                 exsa.PlayDefault();
-                GameObject story = Instantiate(bomb) as GameObject;
-                story.transform.position = new Vector3(gostararray[0].transform.position.x, gostararray[0].transform.position.y, gostararray[0].transform.position.z - 2);
+                GameObject gobomb = Instantiate(bomb) as GameObject;
+                gobomb.transform.position = new Vector3(gostararray[0].transform.position.x, gostararray[0].transform.position.y, gostararray[0].transform.position.z - 2);
                 sd.PlaySource("star", false, (int)AudioType.SoundList);
             }
 
         }
 
-        // Buttons stay inert until every earned star is shown; starover must advance StartIndex
+        // Buttons stay inert until every earned star is shown; starover must advance StarIndex
         // past ld.CurrentStar or input is never read here.
-        if (StartIndex <= ld.CurrentStar)
+        if (StarIndex <= ld.CurrentStar)
         {
             return;
         }
@@ -350,7 +350,6 @@ public class Level : MonoBehaviour
                             {
                                 gd.CurrentMap++;
                                 gd.CurrentLevel = 0;
-                                ManageData.LevlelData ld2 = gd.Map[gd.CurrentMap].LD[gd.CurrentLevel];
                                 Application.LoadLevel("biglevel");
 
                             }

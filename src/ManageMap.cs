@@ -156,7 +156,7 @@ public class ManageMap : MonoBehaviour {
 		}else if(hitt.transform.gameObject.name=="MapSel2")
 		{
 			// Worlds 2 and 3 load only when their state is above 1; world 1 is always selectable.
-			if((int)gd.Map[1].MapState>1)
+			if(gd.Map[1].MapState>1)
 			{
 			gd.CurrentMap=1;
 			gd.CurrentLevel=1;
@@ -164,7 +164,7 @@ public class ManageMap : MonoBehaviour {
 			}
 		}else if(hitt.transform.gameObject.name=="MapSel3")
 		{
-			if((int)gd.Map[2].MapState>1)
+			if(gd.Map[2].MapState>1)
 			{
 				gd.CurrentMap=2;
 				gd.CurrentLevel=1;

@@ -24,15 +24,15 @@ public class SelClick : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		GameObject okk = GameObject.Find("ManageMap");
-		ManageMap bv = (ManageMap)okk.GetComponent(typeof(ManageMap));
+		GameObject go = GameObject.Find("ManageMap");
+		ManageMap mm = (ManageMap)go.GetComponent(typeof(ManageMap));
 		// Input arrives through ManageMap's event, not through this tile's own collider.
-		bv.JointMes += new ManageMap.JointMessageObj(JointMessage);
+		mm.JointMes += new ManageMap.JointMessageObj(JointMessage);
 
-		okk = GameObject.Find("MapData");
-		gd = (ManageData)okk.GetComponent(typeof(ManageData));
-		okk = GameObject.Find("ManSound");
-		sd = (Sound)okk.GetComponent(typeof(Sound));
+		go = GameObject.Find("MapData");
+		gd = (ManageData)go.GetComponent(typeof(ManageData));
+		go = GameObject.Find("ManSound");
+		sd = (Sound)go.GetComponent(typeof(Sound));
 		SavaObj ();
 
 		// Scene object names are 1-based, e.g. MapIndex 0 uses Lock1.

@@ -27,9 +27,9 @@ public class Sound : MonoBehaviour {
 		// Retried every frame until MapData exists. Before that, PlaySource plays nothing.
 		if ( gd == null )
 		{
-			GameObject okk = GameObject.Find("MapData");
-			if ( okk != null ){
-				gd = (ManageData)okk.GetComponent(typeof(ManageData));
+			GameObject go = GameObject.Find("MapData");
+			if ( go != null ){
+				gd = (ManageData)go.GetComponent(typeof(ManageData));
 			}
 		}
 	
