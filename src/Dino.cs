@@ -231,7 +231,7 @@ public class Dino : SuperObject
 		ds.AnimalName="unwell";ds.State=(int)DState.UNWELL;ds.StartTime=Time.deltaTime;ds.PlayCount=0;ds.PlayMaxCount=1;
 		StateList.Add(ds);
 		
-		SetState(0);
+		SetState((int)DState.STAND);
 	}
 	public class DinoState
 	{

@@ -171,16 +171,16 @@ public class ManageData : MonoBehaviour {
 	 /// </summary>
 	 public  void UnlockLevel(int mapindex,int index)
 	{
-		int LockCount=0;
+		int StarlessCount=0;
 		if(mapindex<3){
 			for(int i=0;i<12;i++)
 			{
 				if(Map[mapindex].LD[i].State==1){
 					if(Map[mapindex].LD[i].Star==0)
-					LockCount++;
+					StarlessCount++;
 				}
 			}	
-		int CountCha=3-LockCount;
+		int CountCha=3-StarlessCount;
 		if(CountCha>0){
 			for(int i=index;i<12;i++)
 			{

@@ -69,10 +69,7 @@ public class MapStar : MonoBehaviour {
 	}
 	
 	private void DisplayStar()
-	{	int sle=gd.CurrentMap;
-		NowMap=sle;
-		if(sle>3)
-			sle=2;
+	{	NowMap=gd.CurrentMap;
 		
 		int StarGet=gd.Map[0].StarGet+gd.Map[1].StarGet+gd.Map[2].StarGet;
 		int TotalStar=108;
